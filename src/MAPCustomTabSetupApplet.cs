@@ -118,7 +118,7 @@ namespace Welririx.Billing
 
                     if (result.IsSuccess)
                     {
-                        if (((IMAPCustomTabSetupBase)i_MAPCustomTabSetup).MAPCustomTabSetupKey > 1)
+                        if (((IMAPCustomTabSetupBase)i_MAPCustomTabSetup).MAPCustomTabSetupKey > 0)
                         {
                             this.SaveStateValue(m_Modify, "true");
                         }

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" %>
+<html><head><title>MAP Custom Tab Setup</title></head><body></body></html>
