@@ -33,7 +33,7 @@ namespace Welririx.Billing
             Result result = Result.Success;
             if (!Database.Update(m_Table, MAPCustomTabSetupKey, MemberwiseClone()))
             {
-                result += new Result(this, 1, ResultSeverity.Severe, "No MAP Custom Tab Setup has key " + MAPCustomTabSetupKey);
+                result += new Result(this, MAPCustomTabSetupApplet.ResultCodesApplet.FAILEDOperation, ResultSeverity.Severe, "No MAP Custom Tab Setup has key " + MAPCustomTabSetupKey);
             }
             return result;
         }
